@@ -25,8 +25,8 @@ namespace Torritix.Client.Framework.Helper.Extensions
                 // spaces are removed, e.g. "MY_value name" becomes "MyValueName".
                 string strName = textInfo.ToTitleCase(str.ToLower()).Replace("_", string.Empty).Replace(" ", string.Empty);
                 // The first character is then lowered, e.g. "MyValueName" becomes "myValueName"; a
-                // string made only of underscores or spaces ends up empty here and Remove throws.
-                return strName[0].ToString().ToLowerInvariant() + strName.Remove(0, 1);
+                // string made only of underscores or spaces ends up empty here and is returned so.
+                return strName.Length == 0 ? strName : strName[0].ToString().ToLowerInvariant() + strName.Remove(0, 1);
             }
 
             return str;
