@@ -62,7 +62,8 @@ namespace Torritix.Client.Framework.Helper
             {
                 using (var key = syshkey.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI", false))
                 {
-                    idOfLoggedOnUser = (string)key.GetValue("LastLoggedOnUserSID", string.Empty);
+                    // A missing key leaves the SID empty, so no process matches.
+                    idOfLoggedOnUser = (string)key?.GetValue("LastLoggedOnUserSID", string.Empty) ?? string.Empty;
                 }
             }
 
@@ -73,6 +74,12 @@ namespace Torritix.Client.Framework.Helper
                 // process.
                 try
                 {
+                    // After a match, the remaining processes are only disposed, in the finally block.
+                    if (iuser != null)
+                    {
+                        continue;
+                    }
+
                     sid = process.OwnerSid();
 
                     // Only the first matching process is used, and the comparison ignores case.
@@ -84,7 +91,6 @@ namespace Torritix.Client.Framework.Helper
                         {
                             LogNotifier.Trace(null, "Found User: " + iuser.Sid, null, nameof(FindCurrent));
                         }
-                        break;
                     }
                 }
                 catch (NullReferenceException refException)
@@ -130,7 +136,7 @@ namespace Torritix.Client.Framework.Helper
             {
                 try
                 {
-                    if (process.SessionId == sesId)
+                    if (iuser == null && process.SessionId == sesId)
                     {
                         iuser = new InteractiveUser(process);
 
@@ -138,7 +144,6 @@ namespace Torritix.Client.Framework.Helper
                         {
                             LogNotifier.Trace(null, "Found User: " + iuser.Sid, null, nameof(FindActive));
                         }
-                        break;
                     }
                 }
                 catch (NullReferenceException refException)
@@ -186,7 +191,7 @@ namespace Torritix.Client.Framework.Helper
         }
 
         /// <summary>
-        /// Gives the identity's owner SID as a string, or empty if there is no owner. Throws
+        /// Gives the identity's user SID as a string, or empty if there is none. Throws
         /// ObjectDisposedException after Dispose.
         /// </summary>
         public string Sid
@@ -197,7 +202,7 @@ namespace Torritix.Client.Framework.Helper
 
                 try
                 {
-                    return _identity.Owner.ToString();
+                    return _identity.User.ToString();
                 }
                 catch (ObjectDisposedException) { }
                 catch (NullReferenceException) { }

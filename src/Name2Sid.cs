@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Win32;
+using Torritix.Client.Framework.Helper.Logging;
 
 namespace Torritix.Client.Framework.Helper
 {
@@ -31,7 +32,7 @@ namespace Torritix.Client.Framework.Helper
                 using (var users = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
                 {
                     //SOFTWARE\Microsoft\IdentityStore\LogonCache
-                    var logonCache = users.OpenSubKey(@"SOFTWARE\Microsoft\IdentityStore\LogonCache", false);
+                    using var logonCache = users.OpenSubKey(@"SOFTWARE\Microsoft\IdentityStore\LogonCache", false);
                     if (logonCache == null)
                     {
                         return string.Empty;
@@ -139,10 +140,10 @@ namespace Torritix.Client.Framework.Helper
             }
             catch (Exception ex)
             {
-                // Failures are reported as the exception text in the same string return, so
-                // callers cannot tell an error from a SID by type; an empty string is the only
-                // "not found" signal.
-                return ex.ToString();
+                // Failures are logged and return the same empty string as "not found", so the
+                // exception text is never taken for a SID.
+                LogNotifier.Exception(null, ex, nameof(Sid));
+                return string.Empty;
             }
 
             // This is reached when no producer, consumer or cached user matched.

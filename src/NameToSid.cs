@@ -1,6 +1,7 @@
 using System;
 using Microsoft.Win32;
 using System.Diagnostics.CodeAnalysis;
+using Torritix.Client.Framework.Helper.Logging;
 
 namespace Torritix.Client.Framework.Helper
 {
@@ -27,7 +28,7 @@ namespace Torritix.Client.Framework.Helper
                 // The 64-bit view avoids WOW64 redirection for 32-bit callers.
                 using (RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
                 {
-                    RegistryKey logonCache = hklm.OpenSubKey("SOFTWARE\\Microsoft\\IdentityStore\\LogonCache", false);
+                    using RegistryKey logonCache = hklm.OpenSubKey("SOFTWARE\\Microsoft\\IdentityStore\\LogonCache", false);
                     // If the cache key does not exist, no user can be matched.
                     if (logonCache == null)
                     {
@@ -91,7 +92,7 @@ namespace Torritix.Client.Framework.Helper
                                     // another form of their name.
                                     if (!string.IsNullOrEmpty(sidOfCachedUsername))
                                     {
-                                        RegistryKey identityStoreCacheKey = hklm.OpenSubKey($"SOFTWARE\\Microsoft\\IdentityStore\\Cache\\{sidOfCachedUsername}\\IdentityCache", false);
+                                        using RegistryKey identityStoreCacheKey = hklm.OpenSubKey($"SOFTWARE\\Microsoft\\IdentityStore\\Cache\\{sidOfCachedUsername}\\IdentityCache", false);
                                         if (identityStoreCacheKey != null)
                                         {
                                             var subkeys = identityStoreCacheKey.GetSubKeyNames();
@@ -127,7 +128,8 @@ namespace Torritix.Client.Framework.Helper
             }
             catch (Exception ex)
             {
-                return ex.ToString();
+                LogNotifier.Exception(null, ex, nameof(Sid));
+                return string.Empty;
             }
 
             return string.Empty;

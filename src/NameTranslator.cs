@@ -54,7 +54,8 @@ namespace Torritix.Client.Framework.Helper
                 }
 
                 string userName;
-                int separatorIndex = upnName.IndexOfAny(new char[] { '@', '.' });
+                // A UPN splits at its '@', so a dot in the user part stays in the user name.
+                int separatorIndex = upnName.Contains("@") ? upnName.IndexOf('@') : upnName.IndexOf('.');
 
                 string tld = string.Empty;
 

@@ -113,7 +113,10 @@ namespace Torritix.Client.Framework.Helper
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = this.Length;
+            for (int i = 0; i < this.Length; i++)
+                hash = hash * 31 + EqualityComparer<T>.Default.GetHashCode(this[i]);
+            return hash;
         }
 
 

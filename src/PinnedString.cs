@@ -62,7 +62,7 @@ namespace Torritix.Client.Framework.Helper
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Data.GetHashCode();
         }
 
 

@@ -23,10 +23,10 @@ namespace Torritix.Client.Framework.Helper.Extensions
                 throw new ArgumentNullException("Process object reference is null.");
             }
 
-            // A null identity or null owner yields a null SID string rather than an exception.
+            // A null identity or null user yields a null SID string rather than an exception.
             using (WindowsIdentity processOwner = process.WindowsIdentityProcess())
             {
-                return processOwner?.Owner?.ToString();
+                return processOwner?.User?.ToString();
             }
         }
 

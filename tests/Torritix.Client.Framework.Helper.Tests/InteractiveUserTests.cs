@@ -16,12 +16,17 @@ namespace Torritix.Client.Framework.Helper.Tests
             Assert.StartsWith("User Sid is null.", exception.Message);
         }
 
-        [Fact]
-        public void FindCurrent_WithNoExplorerOfTheLastLoggedOnUser_ReturnsNull()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void FindCurrent_WithNoExplorerOfTheLastLoggedOnUser_ReturnsNull(bool logonUIKeyExists)
         {
             using (var entries = new LocalMachineEntries())
             {
-                entries.Write("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI", "LastLoggedOnUserSID", "S-1-5-21-1000-2000-3000-1101");
+                if (logonUIKeyExists)
+                {
+                    entries.Write("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Authentication\\LogonUI", "LastLoggedOnUserSID", "S-1-5-21-1000-2000-3000-1101");
+                }
 
                 Assert.Null(InteractiveUser.FindCurrent());
             }

@@ -30,6 +30,20 @@ namespace Torritix.Client.Framework.Helper.Tests
             Assert.Equal(expectedSid, sid);
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Sid_WhenTheRegistryReadThrows_ReturnsEmpty(bool useName2Sid)
+        {
+            using (var entries = new LocalMachineEntries())
+            {
+                // A Sid longer than a key name may be makes the IdentityCache lookup throw.
+                entries.Write("SOFTWARE\\Microsoft\\IdentityStore\\LogonCache\\{OtherProducer}\\Name2Sid\\dave", "IdentityName", "dave@corp.example", "Sid", "S-1-5-21-" + new string('1', 300));
+
+                Assert.Equal(string.Empty, useName2Sid ? Name2Sid.Sid("carol@corp.example") : NameToSid.Sid("carol@corp.example"));
+            }
+        }
+
         /// <summary>
         /// A logon cache with two users, the second findable only by its cached UserName or
         /// SAMName.

@@ -1,5 +1,6 @@
 namespace Torritix.Client.Framework.Helper.Tests
 {
+    using System.Collections.Generic;
     using Xunit;
 
     public class PinnedTests
@@ -69,6 +70,7 @@ namespace Torritix.Client.Framework.Helper.Tests
             using (var other = new PinnedString("name"))
             {
                 Assert.True(pinned.Equals(same));
+                Assert.Contains(same, new HashSet<PinnedString> { pinned });
                 Assert.True(pinned.Equals("Name"));
                 Assert.False(pinned.Equals(other));
                 Assert.False(pinned.Equals("name"));
