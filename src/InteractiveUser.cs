@@ -86,11 +86,7 @@ namespace Torritix.Client.Framework.Helper
                     if (string.Compare(idOfLoggedOnUser, sid, StringComparison.CurrentCultureIgnoreCase) == 0)
                     {
                         iuser = new InteractiveUser(process);
-
-                        if (iuser != null)
-                        {
-                            LogNotifier.Trace(null, "Found User: " + iuser.Sid, null, nameof(FindCurrent));
-                        }
+                        LogNotifier.Trace(null, "Found User: " + iuser.Sid, null, nameof(FindCurrent));
                     }
                 }
                 catch (NullReferenceException refException)
@@ -139,11 +135,7 @@ namespace Torritix.Client.Framework.Helper
                     if (iuser == null && process.SessionId == sesId)
                     {
                         iuser = new InteractiveUser(process);
-
-                        if (iuser != null)
-                        {
-                            LogNotifier.Trace(null, "Found User: " + iuser.Sid, null, nameof(FindActive));
-                        }
+                        LogNotifier.Trace(null, "Found User: " + iuser.Sid, null, nameof(FindActive));
                     }
                 }
                 catch (NullReferenceException refException)
@@ -213,7 +205,7 @@ namespace Torritix.Client.Framework.Helper
 
 
         /// <summary>
-        /// Returns the ID of the first session in state 0 (WTSActive). Returns uint.MaxValue if
+        /// Returns the ID of the first session in state WTSActive. Returns uint.MaxValue if
         /// none is found or the enumeration throws.
         /// </summary>
         static uint GetActiveConsoleSessionId()
@@ -236,7 +228,7 @@ namespace Torritix.Client.Framework.Helper
                     for (int i = 0; i < sessionCount; i++)
                     {
                         NativeMethods.WTS_SESSION_INFO si = (NativeMethods.WTS_SESSION_INFO)Marshal.PtrToStructure(currentSession, typeof(NativeMethods.WTS_SESSION_INFO));
-                        if (0 == si.State)
+                        if (si.State == WTS_CONNECTSTATE_CLASS.WTSActive)
                         {
                             activeConsoleSessId = si.SessionID;
                             break;
