@@ -57,7 +57,7 @@ namespace Torritix.Client.Framework.Helper.Interop
         /// <summary>
         /// All flags.
         /// </summary>
-        ServiceAllAccess = (0xF0000 |
+        ServiceAllAccess = ((int)RightsFlags.StandardRightsRequired |
                       ServiceQueryConfig |
                       ServiceChangeConfig |
                       ServiceQueryStatus |

@@ -39,9 +39,9 @@ namespace Torritix.Client.Framework.Helper.Interop
         TokenAdjustSessionid = 0x0100,
 
         /// <summary>TOKEN_READ: Combines STANDARD_RIGHTS_READ and TOKEN_QUERY</summary>
-        TokenRead = 0x00020000 | TokenQuery,
+        TokenRead = (uint)RightsFlags.StandardRightsRead | TokenQuery,
 
         /// <summary>TOKEN_ALL_ACCESS: Combines all possible access rights for a token</summary>
-        TokenAllAccess = 0x000F0000 |   TokenAssignPrimary |   TokenDuplicate |TokenImpersonate | TokenQuery |TokenQuerySource |TokenAdjustPrivileges | TokenAdjustGroups | TokenAdjustDefault | TokenAdjustSessionid,
+        TokenAllAccess = (uint)RightsFlags.StandardRightsRequired | TokenAssignPrimary | TokenDuplicate | TokenImpersonate | TokenQuery | TokenQuerySource | TokenAdjustPrivileges | TokenAdjustGroups | TokenAdjustDefault | TokenAdjustSessionid,
     }
 }
