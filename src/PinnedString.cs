@@ -42,16 +42,16 @@ namespace Torritix.Client.Framework.Helper
                 return false;
             }
 
-            Type type1 = obj.GetType();
+            Type objectType = obj.GetType();
 
-            if (type1 == typeof(PinnedString))
+            if (objectType == typeof(PinnedString))
             {
                 PinnedString compareData = obj as PinnedString;
                 return this.Data.Equals(compareData.Data);
             }
             else
             {
-                if(type1 != typeof(string))
+                if(objectType != typeof(string))
                 {
                     return false;
                 }

@@ -60,7 +60,7 @@ namespace Torritix.Client.Framework.Helper
 
                 protocols = Filter(protocols);
                 // Add(Tls | Tls12) adds only Tls12. Add(Tls11) filters to 0 and changes nothing.
-                if (protocols != SecurityProtocolProtocolNone)
+                if (protocols != SecurityProtocolNone)
                 {
                     Current |= protocols;
                 }
@@ -80,7 +80,7 @@ namespace Torritix.Client.Framework.Helper
                 // Removal is not filtered. A removal that would leave 0 is rejected and the
                 // current set is kept.
                 var newValue = Current & ~protocols;
-                if (newValue != SecurityProtocolProtocolNone)
+                if (newValue != SecurityProtocolNone)
                 {
                     Current = newValue;
                 }
@@ -98,7 +98,7 @@ namespace Torritix.Client.Framework.Helper
                 Resync();
 
                 protocols = Filter(protocols);
-                if (protocols != SecurityProtocolProtocolNone)
+                if (protocols != SecurityProtocolNone)
                 {
                     Current = protocols;
                 }
@@ -120,7 +120,7 @@ namespace Torritix.Client.Framework.Helper
             {
                 Resync();
 
-                if (protocols == SecurityProtocolProtocolNone)
+                if (protocols == SecurityProtocolNone)
                 {
                     return false;
                 }
@@ -173,7 +173,7 @@ namespace Torritix.Client.Framework.Helper
         private static SecurityProtocolType FilterOrDefault(SecurityProtocolType protocols)
         {
             protocols = Filter(protocols);
-            if (protocols == SecurityProtocolProtocolNone)
+            if (protocols == SecurityProtocolNone)
             {
                 protocols = DefaultApprovedList;
             }
@@ -190,7 +190,7 @@ namespace Torritix.Client.Framework.Helper
         /// 0 is also SecurityProtocolType.SystemDefault, so asking for the system default counts as
         /// "none" here.
         /// </summary>
-        private const SecurityProtocolType SecurityProtocolProtocolNone = (SecurityProtocolType)0;
+        private const SecurityProtocolType SecurityProtocolNone = (SecurityProtocolType)0;
 
         public const SecurityProtocolType DefaultApprovedList = SecurityProtocolType.Tls12;
         public const SecurityProtocolType DefaultRestrictedList = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11;
