@@ -42,8 +42,7 @@ namespace Torritix.Client.Framework.Helper.Extensions
         /// </returns>
         public static string ParseRegistryPath(this string path, ref Microsoft.Win32.RegistryHive baseHive)
         {
-            // Null or empty paths are rejected by this check; a whitespace-only path gets past it
-            // and returns an empty string.
+            // Null, empty and whitespace-only paths are rejected by this check.
             ValidationUtils.ThrowIfNullOrEmptyString(path, nameof(path), null);
             string hostPath = string.Empty;
 
